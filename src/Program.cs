@@ -21,7 +21,7 @@ namespace ESenTRy
                 // The date is written with DateTime.Now.ToString() and read back with
                 // Convert.ToDateTime, both using the current culture.
                 DateTime oldvalue = Convert.ToDateTime(regkey.GetValue("Set11").ToString());
-                int Int2 = int.Parse(regkey.GetValue("Set22").ToString());
+                int runCount = int.Parse(regkey.GetValue("Set22").ToString());
 
                 // Only more than 30 days expires the trial, so a run at exactly 30.0 days still
                 // opens the window.
@@ -36,9 +36,9 @@ namespace ESenTRy
                 else
                 {
                     // The counter rises only on runs that open the main window.
-                    Int2++;            
+                    runCount++;            
                     RegistryKey writeKey = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\WinESTR");
-                    writeKey.SetValue("Set22", Int2.ToString());
+                    writeKey.SetValue("Set22", runCount.ToString());
                     writeKey.Close();
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
